@@ -1,0 +1,7 @@
+public enum CharacterSkinExpression
+{
+    _Idle,
+    _Potion,
+    _HighScore,
+    _Dead,
+}
