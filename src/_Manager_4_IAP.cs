@@ -80,9 +80,9 @@ public class _Manager_4_IAP : _Singleton<_Manager_4_IAP>, IStoreListener
 			//광고만 복구하기로 구입 한 경우
 			if (PlayerPrefs.HasKey("RestoreButton"))
 			{
+				PlayerPrefs.SetString("Restored", "Restored"); //구매 함
 				_Singleton<_Manager_5_Ads>._Instance._banner_Remove_Try(); //배너 광고 시도
 
-				PlayerPrefs.SetString("Restored", "Restored"); //구매 함
 				PlayerPrefs.DeleteKey("RestoreButton");
 			}
 		}

@@ -47,10 +47,10 @@ namespace UnityEngine
             frame++;
             Time.deltaTime = seconds * Time.timeScale;
             time += Time.deltaTime;
-            var live = All().OfType<MonoBehaviour>().ToList();
-            foreach (var b in live)
+            var behaviours = All().OfType<MonoBehaviour>().ToList();
+            foreach (var b in behaviours)
                 if (!b.started && Running(b)) { b.started = true; Send(b, "Start"); }
-            foreach (var b in live)
+            foreach (var b in behaviours)
                 if (b.started && Running(b)) Send(b, "Update");
             foreach (var c in coroutines.ToList())
                 if (!c.done && Ready(c)) Step(c);
@@ -101,10 +101,8 @@ namespace UnityEngine
 
         internal static void Wake(MonoBehaviour b)
         {
-            if (b.awoken) return;
-            b.awoken = true;
-            Send(b, "Awake");
-            if (b.enabled && !b.destroyed) Send(b, "OnEnable");
+            if (!b.awoken) { b.awoken = true; Send(b, "Awake"); }
+            if (b.enabled && !b.live && !b.destroyed) { b.live = true; Send(b, "OnEnable"); }
         }
 
         /// <summary>OnDisable and the end of every coroutine for the object and its active children.</summary>
@@ -113,7 +111,7 @@ namespace UnityEngine
             foreach (var node in Walk(go).Where(g => g == go || Chain(g, go)).ToList())
                 foreach (var b in node.components.OfType<MonoBehaviour>().ToList())
                 {
-                    if (b.awoken && b.enabled) Send(b, "OnDisable");
+                    if (b.live) { b.live = false; Send(b, "OnDisable"); }
                     Stop(c => c.owner == b);
                 }
         }

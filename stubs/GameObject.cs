@@ -91,15 +91,18 @@ namespace UnityEngine
             {
                 if (m_Enabled == value) return;
                 m_Enabled = value;
-                if (this is MonoBehaviour behaviour && behaviour.awoken && gameObject.activeInHierarchy)
+                if (this is MonoBehaviour behaviour && behaviour.awoken && behaviour.live != value && gameObject.activeInHierarchy)
+                {
+                    behaviour.live = value;
                     Engine.Send(behaviour, value ? "OnEnable" : "OnDisable");
+                }
             }
         }
     }
 
     public class MonoBehaviour : Behaviour
     {
-        internal bool awoken, started;
+        internal bool awoken, started, live;
 
         /// <summary>Runs the routine to its first yield at once.</summary>
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.Start(new Coroutine { owner = this, routine = routine });
