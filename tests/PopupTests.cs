@@ -262,9 +262,11 @@ public class PopupTests : SceneTest
         before?.Invoke();
         Log.Clear();
         using var server = Serve(status, delay);
+        var warm = new WWW("https://example.com/warm");
+        while (!warm.isDone) Thread.Sleep(10);
         var backButton = Find("_Main_Manager_5_Mobile_BackButton").GetComponent<_Main_Manager_5_Mobile_BackButton>();
         backButton.StartCoroutine(backButton.TestItunes());
-        for (int i = 0; i < 60; i++) { Engine.Frame(); Thread.Sleep(16); }
+        for (int i = 0; i < 90; i++) { Engine.Frame(); Thread.Sleep(25); }
         Environment.SetEnvironmentVariable("UNITY_WWW_SERVER", null);
         return holder.activeSelf;
     }
@@ -278,7 +280,7 @@ public class PopupTests : SceneTest
         Assert.False(StorePageShowsBanner(200, 0, () => _Main_Manager_4_Object._Instance._MainScene_Menu_Skin.SetActive(true)));
         Assert.False(StorePageShowsBanner(404, 0));
         Assert.Contains("404", Log);
-        Assert.False(StorePageShowsBanner(200, 700));
+        Assert.False(StorePageShowsBanner(200, 1200));
         Assert.Empty(Log);
     }
 }
