@@ -227,6 +227,8 @@ public class PopupTests : SceneTest
     /// <summary>A server on this machine answering every request with that status after that delay.</summary>
     static HttpListener Serve(int status, int delay)
     {
+        // The test thread sleeps between frames; spare pool threads keep the request from waiting on it.
+        ThreadPool.SetMinThreads(16, 16);
         var probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
         int port = ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -274,7 +276,7 @@ public class PopupTests : SceneTest
     [Fact]
     public void Store_page_check_shows_the_house_banner_only_on_a_200_answer_with_nothing_else_up()
     {
-        Assert.True(StorePageShowsBanner(200, 0));
+        Assert.True(StorePageShowsBanner(200, 0), string.Join("|", Log));
         Assert.Contains("200", Log);
         Assert.False(StorePageShowsBanner(200, 0, () => Popups._OpenPopup_6_1_Fail_RemoveAds()));
         Assert.False(StorePageShowsBanner(200, 0, () => _Main_Manager_4_Object._Instance._MainScene_Menu_Skin.SetActive(true)));
