@@ -30,6 +30,7 @@ namespace UnityEngine
             PlayerPrefs.values.Clear(); Input.pressed.Clear(); Application.HasQuit = false; Application.LastURL = null;
             GoogleMobileAds.Api.RewardBasedVideoAd.instance = null;
             GoogleMobileAds.Api.BannerView.Showing.Clear();
+            Purchasing.UnityPurchasing.Store = null;
             loading = true;
             try { build(); }
             finally { loading = false; }

@@ -96,7 +96,7 @@ namespace UnityEngine.Purchasing
     public static class UnityPurchasing
     {
         /// <summary>The store set up by the last Initialize, for a test to reach its products.</summary>
-        public static IStoreController Store { get; private set; }
+        public static IStoreController Store { get; internal set; }
 
         /// <summary>Hands the listener a store holding one product per AddProduct.</summary>
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
