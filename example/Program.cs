@@ -94,9 +94,9 @@ static class Program
     {
         foreach (var go in Engine.Hierarchy().Where(g => g.activeInHierarchy && Visible(g)))
         {
-            int depth = 0;
-            for (var t = go.transform.parent; t != null; t = t.parent) depth++;
-            Console.WriteLine($"{new string(' ', depth * 2)}{go.name} at {(Vector2)go.transform.position} scale {go.transform.lossyScale.x:0.##}");
+            var path = go.name;
+            for (var t = go.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
+            Console.WriteLine($"{path} at {(Vector2)go.transform.position} scale {go.transform.lossyScale.x:0.##}");
         }
         if (GoogleMobileAds.Api.BannerView.Showing.Count > 0) Console.WriteLine("[ad banner]");
     }
