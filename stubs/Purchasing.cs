@@ -72,7 +72,7 @@ namespace UnityEngine.Purchasing
         public ProductDefinition definition { get; internal set; }
         public bool availableToPurchase => true;
         public bool hasReceipt => receipt != null;
-        public string receipt { get; private set; }
+        string receipt;
 
         /// <summary>Test call only: as if the store had a paid purchase of this product.</summary>
         public void GiveReceiptForTest(string receipt) => this.receipt = receipt;
