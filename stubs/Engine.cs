@@ -96,8 +96,7 @@ namespace UnityEngine
         /// <summary>Awake (first time) and OnEnable for every component of the object and its active children.</summary>
         internal static void Wake(GameObject go)
         {
-            foreach (var node in Walk(go).Where(g => g == go || Chain(g, go)).ToList())
-                foreach (var b in node.components.OfType<MonoBehaviour>().ToList()) Wake(b);
+            foreach (var b in Behaviours(go)) Wake(b);
         }
 
         internal static void Wake(MonoBehaviour b)
@@ -109,13 +108,16 @@ namespace UnityEngine
         /// <summary>OnDisable and the end of every coroutine for the object and its active children.</summary>
         internal static void Sleep(GameObject go)
         {
-            foreach (var node in Walk(go).Where(g => g == go || Chain(g, go)).ToList())
-                foreach (var b in node.components.OfType<MonoBehaviour>().ToList())
-                {
-                    if (b.live) { b.live = false; Send(b, "OnDisable"); }
-                    Stop(c => c.owner == b);
-                }
+            foreach (var b in Behaviours(go))
+            {
+                if (b.live) { b.live = false; Send(b, "OnDisable"); }
+                Stop(c => c.owner == b);
+            }
         }
+
+        /// <summary>The scripts on the object and on its children that are active below it.</summary>
+        static List<MonoBehaviour> Behaviours(GameObject go) =>
+            Walk(go).Where(node => Chain(node, go)).SelectMany(node => node.components.OfType<MonoBehaviour>()).ToList();
 
         static bool Chain(GameObject node, GameObject top)
         {
