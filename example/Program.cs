@@ -22,11 +22,13 @@ static class Program
         CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         MainScene.Load();
-        for (int i = 0; i + 1 < args.Length; i += 2)
+        for (int i = 0; i < args.Length; i += 2)
         {
-            if (args[i] == "--stage") _Data._Instance.SkinIndex_Stage = int.Parse(args[i + 1]);
-            else if (args[i] == "--skin") _Data._Instance.SkinIndex_Player = int.Parse(args[i + 1]);
-            else if (args[i] == "--language") _Data._Instance.UserLanguage = Enum.Parse<SystemLanguage>(args[i + 1], true);
+            var value = i + 1 < args.Length ? args[i + 1] : null;
+            if (args[i] == "--stage" && int.TryParse(value, out var stage)) _Data._Instance.SkinIndex_Stage = stage;
+            else if (args[i] == "--skin" && int.TryParse(value, out var skin)) _Data._Instance.SkinIndex_Player = skin;
+            else if (args[i] == "--language" && Enum.GetNames<SystemLanguage>().Contains(value, StringComparer.OrdinalIgnoreCase))
+                _Data._Instance.UserLanguage = Enum.Parse<SystemLanguage>(value, true);
             else { Console.Error.WriteLine("usage: [--stage N] [--skin N] [--language NAME]"); return 2; }
         }
 
@@ -89,14 +91,24 @@ static class Program
 
     static Vector2 Point(string[] words) => new Vector2(float.Parse(words[1]), float.Parse(words[2]));
 
-    /// <summary>What the screen shows: the active objects with an image, text or sprite, with position and scale.</summary>
+    /// <summary>
+    /// What the screen shows: the active objects with an image, text or sprite, with position and scale,
+    /// the sprite's name, the colour where it is not white and the text.
+    /// </summary>
     static void Show()
     {
         foreach (var go in Engine.Hierarchy().Where(g => g.activeInHierarchy && Visible(g)))
         {
             var path = go.name;
             for (var t = go.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
-            Console.WriteLine($"{path} at {(Vector2)go.transform.position} scale {go.transform.lossyScale.x:0.##}");
+            var image = go.GetComponent<UnityEngine.UI.Image>();
+            var renderer = go.GetComponent<SpriteRenderer>();
+            var sprite = image != null ? image.sprite : renderer?.sprite;
+            var color = image?.color ?? renderer?.color ?? Color.white;
+            var text = go.GetComponent<UnityEngine.UI.Text>();
+            Console.WriteLine($"{path} at {(Vector2)go.transform.position} scale {go.transform.lossyScale.x:0.##}"
+                + (sprite != null ? " sprite " + sprite.name : "") + (color != Color.white ? " colour " + color : "")
+                + (text != null ? $" text \"{text.text}\"" : ""));
         }
         if (GoogleMobileAds.Api.BannerView.Showing.Count > 0) Console.WriteLine("[ad banner]");
     }
