@@ -213,6 +213,9 @@ public class _Button_Circle_RewardVideo_Star : _Button_CirCle
     private void OnDisable()
     {
         Image_Main_RewardButton_Star.color = new Color(45f / 255f, 57f / 255f, 57f / 255f);
+        // This OnDisable hides _Button's, so it clears the press and touch flags itself.
+        isPress = false;
+        isTouch = false;
 
         if (Coroutine != null)
         {

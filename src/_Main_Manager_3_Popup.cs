@@ -78,6 +78,13 @@ public class _Main_Manager_3_Popup : _Singleton<_Main_Manager_3_Popup> {
         //팝업 크기 조절
         Popup.transform.localScale = Vector3.one * 0.1f;
 
+        // A close still running for the replaced popup would shrink and destroy this one instead.
+        if (Coroutine != null)
+        {
+            StopCoroutine(Coroutine);
+            Coroutine = null;
+        }
+
         //코루틴 열기
         StopCoroutine("Coroutin_OpenPopup_Handler");
         // Started by name so the StopCoroutine above can cancel an earlier open still running for

@@ -13,7 +13,7 @@ public class _Main_Manager_5_Mobile_BackButton : MonoBehaviour
     _HouseBanner HouseBanner;
     private void Start()
     {
-        HouseBanner.transform.parent.gameObject.SetActive(true);
+        StartCoroutine(Wait_Itunes());
     }
 
     IEnumerator Wait_Itunes()
@@ -43,6 +43,9 @@ public class _Main_Manager_5_Mobile_BackButton : MonoBehaviour
 				yield break;
 			}
         }
+        // A failed request, for example offline, has no status line and gives up silently too.
+        if (!itunes.responseHeaders.ContainsKey("STATUS"))
+            yield break;
         // Reads the status line, for example "HTTP/1.1 200 OK"; the second space-separated part is
         // the code.
         string itunesStatus = itunes.responseHeaders["STATUS"];

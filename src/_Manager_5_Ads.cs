@@ -204,7 +204,7 @@ public class _Manager_5_Ads : _Singleton<_Manager_5_Ads>
 	{
 		if (!_Manager_9_CheckInternet._Instance._CheckConnection()) return false; //인터넷 연결 확인
 
-		if (video == null)
+		if (video == null || !video.IsLoaded())
 			return false;
 
 		video_Result = _Enum_RewardVideo.No;

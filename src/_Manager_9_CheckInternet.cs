@@ -34,8 +34,9 @@ public class _Manager_9_CheckInternet : _Singleton<_Manager_9_CheckInternet>
 		if (canvas == null)
 			canvas = GameObject.Find("Canvas").GetComponent<Canvas>();
 
-		isGameOver = false;
-		if ((canvas).renderMode == RenderMode.WorldSpace)
+		if (Coroutine == null)
+			isGameOver = false;
+		if ((canvas).renderMode == RenderMode.WorldSpace && !_CheckConnection())
 		{
 			isGameOver = true;
 			canvas.renderMode = RenderMode.ScreenSpaceOverlay;

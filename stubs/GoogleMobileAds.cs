@@ -125,6 +125,8 @@ namespace GoogleMobileAds.Api
 
         public bool IsShowing => showing;
 
+        public bool IsLoaded() => loaded;
+
         public void LoadAd(AdRequest request, string adUnitId)
         {
             loaded = Network.Reachable;

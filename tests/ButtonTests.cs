@@ -46,7 +46,6 @@ public class ButtonTests : SceneTest
     public void Circle_hit_area_follows_width_and_lossy_scale_and_hiding_drops_an_old_touch()
     {
         Frames(0.5f);
-        Back();
         var play = Find("Button_Play").GetComponent<_Button_CirCle>();
         play.isPlayButton = false;
         play.transform.localScale = Vector3.one;
@@ -80,7 +79,6 @@ public class ButtonTests : SceneTest
         Frames(0.55f);
         Assert.InRange(play.localScale.x, 1f, 1.02f);
 
-        Back();
         Down(540, 760);
         var held = play.localScale.x;
         Frames(0.5f);

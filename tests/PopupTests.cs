@@ -82,6 +82,14 @@ public class PopupTests : SceneTest
         Frames(0.5f);
         Assert.Equal(Vector3.one, Popups.Popup.transform.localScale);
         Tap(Exit);
+        Frames(0.1f);
+        // An opener during the close: the close stops and leaves the new popup to grow and close.
+        Popups._OpenPopup_9_ExitGame();
+        Frames(0.5f);
+        Assert.True(Popups.Popup != null);
+        Assert.Equal(Vector3.one, Popups.Popup.transform.localScale);
+        Assert.True(Blocker.raycastTarget);
+        Tap(Exit);
         Frames(0.5f);
         Assert.True(Popups.Popup == null);
     }
@@ -108,8 +116,9 @@ public class PopupTests : SceneTest
     public void Back_key_closes_the_topmost_layer_in_order()
     {
         var objects = _Main_Manager_4_Object._Instance;
+        var holder = BannerHolder;
+        holder.SetActive(true);
         Back(0.05f);
-        var holder = Find("HouseBanner_Holder");
         Assert.True(Popups.Popup == null);
         Frames(0.3f);
         Back();
@@ -187,9 +196,10 @@ public class PopupTests : SceneTest
     [Fact]
     public void House_banner_opens_pulses_and_its_exit_hides_it_and_starts_the_ad_banner()
     {
+        var holder = BannerHolder;
+        holder.SetActive(true);
         Engine.Frame();
         var banner = Find("HouseBanner").GetComponent<_HouseBanner>();
-        var holder = Find("HouseBanner_Holder");
         Assert.Equal(0.01f, banner.transform.localScale.x, 3);
         Assert.True(Blocker.raycastTarget);
         banner.Button_Exit();
@@ -259,7 +269,7 @@ public class PopupTests : SceneTest
     {
         Load(true);
         Frames(0.5f);
-        var holder = Find("HouseBanner_Holder");
+        var holder = BannerHolder;
         holder.SetActive(false);
         before?.Invoke();
         Log.Clear();
@@ -268,9 +278,27 @@ public class PopupTests : SceneTest
         while (!warm.isDone) Thread.Sleep(10);
         var backButton = Find("_Main_Manager_5_Mobile_BackButton").GetComponent<_Main_Manager_5_Mobile_BackButton>();
         backButton.StartCoroutine(backButton.TestItunes());
-        for (int i = 0; i < 90; i++) { Engine.Frame(); Thread.Sleep(25); }
-        Environment.SetEnvironmentVariable("UNITY_WWW_SERVER", null);
+        PacedFrames();
         return holder.activeSelf;
+    }
+
+    static void PacedFrames()
+    {
+        for (int i = 0; i < 90; i++) { Engine.Frame(); Thread.Sleep(25); }
+    }
+
+    [Fact]
+    public void Scene_start_checks_the_store_page_and_starts_the_ad_banner_unless_the_house_banner_shows()
+    {
+        PacedFrames();
+        Assert.False(BannerHolder.activeSelf);
+        Assert.Single(GoogleMobileAds.Api.BannerView.Showing);
+
+        Load(true);
+        using var server = Serve(200, 0);
+        PacedFrames();
+        Assert.True(BannerHolder.activeSelf);
+        Assert.Empty(GoogleMobileAds.Api.BannerView.Showing);
     }
 
     [Fact]

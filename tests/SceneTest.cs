@@ -17,12 +17,16 @@ public abstract class SceneTest
         Application.internetReachability = online ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
         Log.Clear();
         Debug.Output = Log.Add;
+        // The start's store page check goes to a closed port on this machine and fails.
+        System.Environment.SetEnvironmentVariable("UNITY_WWW_SERVER", "http://127.0.0.1:1");
         MainScene.Load();
     }
 
     protected static void Frames(float seconds) => Engine.Run(seconds);
 
     protected static GameObject Find(string name) => GameObject.Find(name);
+
+    protected static GameObject BannerHolder => Find("Canvas").transform.Find("HouseBanner_Holder").gameObject;
 
     protected static void Down(float x, float y) => EventSystem.Down(new Vector2(x, y));
 

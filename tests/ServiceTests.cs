@@ -95,6 +95,7 @@ public class ServiceTests : SceneTest
         Assert.True(Ads._interAd_IsNULL());
 
         Assert.True(Ads._video_Show());
+        Assert.False(Ads._video_Show());
         Assert.Equal(_Enum_RewardVideo.No, Ads._video_Result());
         RewardBasedVideoAd.Instance.ViewerCloses(true);
         Assert.Equal(_Enum_RewardVideo.Success, Ads._video_Result());
@@ -171,13 +172,18 @@ public class ServiceTests : SceneTest
     [Fact]
     public void Offline_popup_shows_in_the_users_language_over_an_overlay_canvas_until_closed()
     {
+        var canvas = Find("Canvas").GetComponent<Canvas>();
+        canvas.renderMode = RenderMode.WorldSpace;
+        Assert.True(_Manager_9_CheckInternet._Instance._CheckConnection_withPopup());
+        Assert.Equal(RenderMode.WorldSpace, canvas.renderMode);
+
         Load(false);
         _Data._Instance.UserLanguage = SystemLanguage.Korean;
         Frames(0.5f);
         _Main_Manager_3_Popup._Instance._OpenPopup_9_ExitGame();
         Frames(0.5f);
         var internet = _Manager_9_CheckInternet._Instance;
-        var canvas = Find("Canvas").GetComponent<Canvas>();
+        canvas = Find("Canvas").GetComponent<Canvas>();
         canvas.renderMode = RenderMode.WorldSpace;
         Assert.False(internet._CheckConnection_withPopup());
         Assert.Equal(RenderMode.ScreenSpaceOverlay, canvas.renderMode);
