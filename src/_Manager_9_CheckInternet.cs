@@ -34,15 +34,15 @@ public class _Manager_9_CheckInternet : _Singleton<_Manager_9_CheckInternet>
 		if (canvas == null)
 			canvas = GameObject.Find("Canvas").GetComponent<Canvas>();
 
+		bool isConnected = _CheckConnection();
 		if (Coroutine == null)
 			isGameOver = false;
-		if ((canvas).renderMode == RenderMode.WorldSpace && !_CheckConnection())
+		if ((canvas).renderMode == RenderMode.WorldSpace && !isConnected)
 		{
 			isGameOver = true;
 			canvas.renderMode = RenderMode.ScreenSpaceOverlay;
 		}
 
-		bool isConnected = _CheckConnection();
 		if (!isConnected)
 			if (Coroutine == null)
 			{
