@@ -92,8 +92,6 @@ public class _Button_Circle_RewardVideo_Star : _Button_CirCle
         // 1 and 2.
         float Speed = (Scale_Max - 1f) / Time_Scaling;
         float timer = 0f;
-
-        timer = 0f;
         while (timer < Time_Scaling)
         {
             yield return null;

@@ -72,8 +72,7 @@ public class _HouseBanner : MonoBehaviour
 
     public void Button_Link()
     {
-        string Link = string.Empty;
-        Link = @"market://details?id=com.example.otherapp";
+        string Link = @"market://details?id=com.example.otherapp";
         Application.OpenURL(Link);
     }
 

@@ -55,8 +55,7 @@ public class _Manager_5_Ads : _Singleton<_Manager_5_Ads>
 			return;
 
 		//광고 아이디
-		string id = string.Empty;
-		id = banner_ID_Android;
+		string id = banner_ID_Android;
 		banner = new BannerView(id, AdSize.SmartBanner, AdPosition.Top);
 		banner.OnAdFailedToLoad += banner_ReLoad;
 
@@ -104,8 +103,7 @@ public class _Manager_5_Ads : _Singleton<_Manager_5_Ads>
 		if (PlayerPrefs.HasKey("Restored") && _Manager_4_IAP._Instance.Check_AdsRemoved())
 			return;
 
-		string id = string.Empty;
-		id = interAd_ID_Android;
+		string id = interAd_ID_Android;
 
 		interAd = new InterstitialAd(id);
 		interAd.OnAdClosed += interAd_Closed;
@@ -195,8 +193,7 @@ public class _Manager_5_Ads : _Singleton<_Manager_5_Ads>
 		}
 
 		//광고 아이디
-		string id = string.Empty;
-		id = video_ID_Android;
+		string id = video_ID_Android;
 		video.LoadAd(Request(), id);
 	}
 	//보상 비디오 광고 보여주기

@@ -39,7 +39,7 @@ public class _Manager_8_GoogleAnalytics : _Singleton<_Manager_8_GoogleAnalytics>
 		string Label = "play ";
 
 		int index = _Singleton<_Data>._Instance.SkinIndex_Player;
-		switch (_Singleton<_Data>._Instance.SkinIndex_Player)
+		switch (index)
 		{
 			case 0: //기본 캐릭터
 				Label += "photo1";
@@ -110,16 +110,16 @@ public class _Manager_8_GoogleAnalytics : _Singleton<_Manager_8_GoogleAnalytics>
 		Label);
 
 		//한 판에 얻은 별 갯수
-		Label = "one play " + (_Singleton<_Game_Data>._Instance.Number_BonusStar + _Singleton<_Game_Manager_3_Item>._Instance._Number_getStar).ToString() + "ea";
+		Label = "one play " + (game.Number_BonusStar + _Singleton<_Game_Manager_3_Item>._Instance._Number_getStar).ToString() + "ea";
 		_LogEvent("Play",
 		"One getstar",
 		Label);
 
 		//한 판에 아이템 얻은 것 갯수(쉴드, 포션, 얼음, 레이저)
-		Label = "S-" + _Singleton<_Game_Data>._Instance.Number_Get_Item_Shield.ToString() +
-				"_P-" + _Singleton<_Game_Data>._Instance.Number_Get_Item_Potion.ToString() +
-				"_I-" + _Singleton<_Game_Data>._Instance.Number_Get_Item_Ice.ToString() +
-				"_L-" + _Singleton<_Game_Data>._Instance.Number_Get_Item_Laser.ToString();
+		Label = "S-" + game.Number_Get_Item_Shield.ToString() +
+				"_P-" + game.Number_Get_Item_Potion.ToString() +
+				"_I-" + game.Number_Get_Item_Ice.ToString() +
+				"_L-" + game.Number_Get_Item_Laser.ToString();
 		_LogEvent("Play",
 		"One get item",
 		Label);
