@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class _Button_CirCle : _Button
 {
-    float Radi = 0f;
+    float Radius = 0f;
 
     public bool isPlayButton = false;
     bool isIncrease = true;
@@ -15,12 +15,12 @@ public class _Button_CirCle : _Button
         if (Rect == null) Rect = GetComponent<RectTransform>();
         // Radius is half the world width, using the x scale only. For example, width 200 at lossy
         // scale 0.5 gives 50.
-        Radi = Rect.lossyScale.x * Rect.rect.width / 2f;
+        Radius = Rect.lossyScale.x * Rect.rect.width / 2f;
     }
 
     protected override bool CheckIn(Vector2 touch)
     {
-        if ((touch - (Vector2)Rect.position).magnitude > Radi) return false;
+        if ((touch - (Vector2)Rect.position).magnitude > Radius) return false;
         return true;
     }
 

@@ -45,22 +45,22 @@ public class _Character_Skin_Canvas : MonoBehaviour
             Mask.SetActive(true);
             Photo.enabled = true;
             Photo_Body.enabled = true;
-            Image pTrf = null;
+            Image image = null;
 
-            if(_Index == 0) pTrf = Menu_Photo._Photo_0;
-            else pTrf = Menu_Photo._Photo_1;
+            if(_Index == 0) image = Menu_Photo._Photo_0;
+            else image = Menu_Photo._Photo_1;
 
             // Sprite, colour and transform are copied so the display matches the menu photo. With
             // no sprite, the photo stays hidden.
-            Photo.sprite = pTrf.sprite;
-            Photo.color = pTrf.color;
+            Photo.sprite = image.sprite;
+            Photo.color = image.color;
             if (Photo.sprite != null)
             {
                 Photo.SetNativeSize();
 
-                Photo.transform.localPosition = pTrf.transform.localPosition;
-                Photo.transform.localRotation = pTrf.transform.localRotation;
-                Photo.transform.localScale = pTrf.transform.localScale;
+                Photo.transform.localPosition = image.transform.localPosition;
+                Photo.transform.localRotation = image.transform.localRotation;
+                Photo.transform.localScale = image.transform.localScale;
             }
             else
             {

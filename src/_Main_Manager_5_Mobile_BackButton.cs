@@ -49,8 +49,8 @@ public class _Main_Manager_5_Mobile_BackButton : MonoBehaviour
         // Reads the status line, for example "HTTP/1.1 200 OK"; the second space-separated part is
         // the code.
         string itunesStatus = itunes.responseHeaders["STATUS"];
-        string[] itunesStatuss = itunesStatus.Split(' ');
-        int itunesStatusCode = int.Parse(itunesStatuss[1]);
+        string[] itunesStatusParts = itunesStatus.Split(' ');
+        int itunesStatusCode = int.Parse(itunesStatusParts[1]);
 
         Debug.Log(itunesStatusCode);
 
