@@ -24,7 +24,7 @@ public class _Button_Rect : _Button
     /// </summary>
     protected override bool CheckIn(Vector2 touch)
     {
-        Vector2 middle = (touch - (Vector2)Rect.position);
+        Vector2 middle = touch - (Vector2)Rect.position;
         if (Mathf.Abs(middle.x) > RectX) return false;
         if (Mathf.Abs(middle.y) > RectY) return false;
         return true;

@@ -55,7 +55,7 @@ public class _HouseBanner : MonoBehaviour
                 timer -= Time.deltaTime;
                 Trf_Scale.localScale -= scale_speed * Time.deltaTime;
             }
-            Trf_Scale.localScale = new Vector3(1f, 1f, 1f);
+            Trf_Scale.localScale = Vector3.one;
             timer += time_scale;
         }
     }

@@ -37,7 +37,7 @@ public class _Manager_9_CheckInternet : _Singleton<_Manager_9_CheckInternet>
 		bool isConnected = _CheckConnection();
 		if (Coroutine == null)
 			isGameOver = false;
-		if ((canvas).renderMode == RenderMode.WorldSpace && !isConnected)
+		if (canvas.renderMode == RenderMode.WorldSpace && !isConnected)
 		{
 			isGameOver = true;
 			canvas.renderMode = RenderMode.ScreenSpaceOverlay;
